@@ -131,10 +131,9 @@ namespace Client.Base.ViewModel
             {
                 CustomerMessageSubscripEditWindow win = new CustomerMessageSubscripEditWindow();
                 var result = win.ShowDialog();
-                // A successful add does not refresh the grid; only edit triggers a reload.
                 if (result == true)
                 {
-
+                    Query("1");
                 }
             }
             else

@@ -1,3 +1,4 @@
+using Client.Base.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -12,6 +13,8 @@ namespace Client.Base.Views
         {
             // InitializeComponent loads the paired XAML; named elements are null before this call.
             InitializeComponent();
+            // The caller sets the view model's Id before ShowDialog, so the query waits for Loaded.
+            Loaded += (sender, e) => ((CustomerMessageSubscripUpdateViewModel)DataContext).QueryCommand.Execute(null);
         }
     }
 }

@@ -1,7 +1,5 @@
 using Common;
 using Common.Controls;
-using Common.Controls.Valid;
-using Common.Helper;
 using System.Windows;
 
 namespace Client.Base.Views

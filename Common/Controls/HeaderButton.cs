@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Common.Controls
+{
+    public class HeaderButton : Button
+    {
+    }
+}
