@@ -8,15 +8,22 @@ namespace Client.Base.Tests
 {
     public class DataRequestTests
     {
-        [Fact]
-        public void QueryForDataTableGivesNullWhenTheServerCannotBeReached()
+        /// <summary>
+        /// A loopback port that nothing listens on at the moment.
+        /// </summary>
+        public static int FreePort()
         {
-            // A port that was free a moment ago has nothing listening on it.
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            DataRequest.ServerUrl = "http://127.0.0.1:" + port;
+            return port;
+        }
+
+        [Fact]
+        public void QueryForDataTableGivesNullWhenTheServerCannotBeReached()
+        {
+            DataRequest.ServerUrl = "http://127.0.0.1:" + FreePort();
 
             Assert.Null(DataRequest.QueryForDataTable("/tms/client/subscribe/query", "{}", DataColumnUtils.IsSelectedDefaultFalse, true));
         }
