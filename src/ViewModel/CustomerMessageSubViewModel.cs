@@ -120,6 +120,12 @@ namespace Client.Base.ViewModel
 
         private void Client()
         {
+            var win = new ClientSelectWindow();
+            if (win.ShowDialog() == true)
+            {
+                ClientId = win.Client.Id;
+                ClientName = win.Client.Name;
+            }
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Windows;
 using Client.Base.Data;
+using Client.Base.Views;
 using Common;
 using Common.Utils;
 
@@ -135,7 +136,12 @@ namespace Client.Base.ViewModel
 
         private void SelectClient()
         {
-
+            var win = new ClientSelectWindow();
+            if (win.ShowDialog() == true)
+            {
+                ClientId = win.Client.Id;
+                ClientName = win.Client.Name;
+            }
         }
 
         /// <summary>

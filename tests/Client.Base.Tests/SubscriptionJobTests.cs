@@ -1,4 +1,5 @@
 using Client.Base.Data;
+using Client.Base.Models;
 using Common.Utils;
 using DataAccess;
 using Newtonsoft.Json;
@@ -106,6 +107,15 @@ namespace Client.Base.Tests
             var again = DataRequest.Post<int?>("/tms/client/subscribe/delete", content);
             Assert.Equal("fail", again.Status);
             Assert.False(string.IsNullOrEmpty(again.Message));
+        }
+
+        [Fact]
+        public void ClientQueryGivesTheSeededClientsToPickFrom()
+        {
+            var clients = DataRequest.Query<List<OrganizationModel>>("/tms/client/query", "{}").Data;
+
+            Assert.Equal(new int?[] { 1, 2, 3 }, clients.Select(c => c.Id));
+            Assert.Equal(new[] { "Acme Trading", "Blue Harbour Logistics", "Cedar Retail" }, clients.Select(c => c.Name));
         }
     }
 }
