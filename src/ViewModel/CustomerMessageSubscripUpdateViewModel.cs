@@ -202,14 +202,6 @@ namespace Client.Base.ViewModel
                             if (item.itemValue.Contains("BILL_PUBLISH")) this.BillPublish = true;
                             else if (item.itemValue.Contains("FBA_PACKAGE_ABNORMAL")) this.FbaPackageAbnormal = true;
                             else if (item.itemValue.Contains("SKU_ABNORMAL")) this.SkuAbnormal = true;
-                            else
-                            {
-                                // An unknown code clears all three flags, including ones set by
-                                // earlier items in the list.
-                                this.FbaPackageAbnormal = false;
-                                this.BillPublish = false;
-                                this.SkuAbnormal = false;
-                            }
                         }
                     }
                 }
