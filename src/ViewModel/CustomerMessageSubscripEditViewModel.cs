@@ -164,14 +164,13 @@ namespace Client.Base.ViewModel
                     {
                         // Blank and whitespace-only lines are dropped, so "a\r\n\r\nb" sends two
                         // entries.
-                        if (phone.ToString().Trim().Equals(""))
+                        if (phone.Trim().Equals(""))
                         {
                             continue;
                         }
                         else
                         {
-                            var value = phone.ToString().Trim();
-                            phoneList.Add(value);
+                            phoneList.Add(phone.Trim());
                         }
                     }
                 }
@@ -182,14 +181,13 @@ namespace Client.Base.ViewModel
                     var emails = Regex.Split(Email, "\r|\r\n|\n", RegexOptions.IgnoreCase);
                     foreach (var email in emails)
                     {
-                        if (email.ToString().Trim().Equals(""))
+                        if (email.Trim().Equals(""))
                         {
                             continue;
                         }
                         else
                         {
-                            var value = email.ToString().Trim();
-                            emailList.Add(value);
+                            emailList.Add(email.Trim());
                         }
                     }
                 }

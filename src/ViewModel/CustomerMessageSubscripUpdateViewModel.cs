@@ -229,14 +229,13 @@ namespace Client.Base.ViewModel
                     var phones = Regex.Split(MobliePhone, "\r|\r\n|\n", RegexOptions.IgnoreCase);
                     foreach (var phone in phones)
                     {
-                        if (phone.ToString().Trim().Equals(""))
+                        if (phone.Trim().Equals(""))
                         {
                             continue;
                         }
                         else
                         {
-                            var value = phone.ToString().Trim();
-                            phoneList.Add(value);
+                            phoneList.Add(phone.Trim());
                         }
                     }
                 }
@@ -247,14 +246,13 @@ namespace Client.Base.ViewModel
                     var emails= Regex.Split(Email, "\r|\r\n|\n", RegexOptions.IgnoreCase);
                     foreach (var email in emails)
                     {
-                        if (email.ToString().Trim().Equals(""))
+                        if (email.Trim().Equals(""))
                         {
                             continue;
                         }
                         else
                         {
-                            var value = email.ToString().Trim();
-                            emailList.Add(value);
+                            emailList.Add(email.Trim());
                         }
                     }
                 }
